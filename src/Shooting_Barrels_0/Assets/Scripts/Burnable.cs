@@ -1,0 +1,142 @@
+using System;
+using System.Collections;
+using UnityEngine;
+using UnityScript.Lang;
+
+[Serializable]
+public class Burnable : MonoBehaviour
+{
+    public AudioClip sparksSound;
+
+    public AudioClip fireSound;
+
+    public AudioClip explosionSound;
+
+    public float maxHealth;
+
+    public float fireThreshold;
+
+    public Transform fire;
+
+    public Transform explosion;
+
+    public Transform sparks;
+
+    public float selfDestructThreshold;
+
+    public float rechargeRate;
+
+    public float selfDestructRate;
+
+    public bool onFire;
+
+    private bool isExploded;
+
+    private float health;
+
+    private Transform activeFire;
+
+    private float lastBurn;
+
+    public Burnable()
+    {
+        this.maxHealth = 100f;
+        this.fireThreshold = 30f;
+        this.selfDestructThreshold = 15;
+        this.rechargeRate = 2f;
+        this.selfDestructRate = 2f;
+        this.lastBurn = -10f;
+    }
+
+    public virtual void Awake()
+    {
+        this.onFire = false;
+        this.sparks = (Transform)UnityEngine.Object.Instantiate(this.sparks, base.transform.position, Quaternion.identity);
+        this.sparks.transform.parent = base.transform;
+        this.sparks.particleEmitter.emit = false;
+        this.health = this.maxHealth;
+        this.gameObject.AddComponent(typeof(AudioSource));
+        this.audio.volume = 0.4f;
+    }
+
+    public virtual void FixedUpdate()
+    {
+        if(Time.time - this.lastBurn < 1f && !this.audio.isPlaying) {
+            this.audio.clip = this.sparksSound;
+            this.audio.Play();
+        }
+        else if ((Time.time - this.lastBurn >= 1f && this.audio.clip == this.sparksSound)) {
+            this.audio.Stop();
+        }
+        if(this.health < this.fireThreshold && !this.onFire) {
+            if (this.fire)
+            {
+                this.activeFire = (Transform)UnityEngine.Object.Instantiate(this.fire, base.transform.position, Quaternion.identity);
+                this.activeFire.transform.parent = base.transform;
+            }
+            this.onFire = true;
+            this.audio.clip = this.fireSound;
+            this.audio.loop = true;
+            this.audio.Play();
+        }
+        else {
+            if (this.health > this.fireThreshold && this.onFire) {
+                UnityEngine.Object.Destroy(this.activeFire.gameObject);
+                this.onFire = false;
+                this.audio.Stop();
+            }
+        }
+        if (this.health <= 0) {
+            if (!this.isExploded) {
+                if (this.explosion) {
+                    UnityEngine.Object.Instantiate(this.explosion, base.transform.position, Quaternion.identity);
+                    this.isExploded = true;
+                    this.audio.Stop();
+                    this.audio.volume = 1.5f;
+                    this.audio.loop = false;
+                    this.audio.PlayOneShot(this.explosionSound);
+                }
+                UnityEngine.Component[] componentsInChildren = this.GetComponentsInChildren(typeof(Renderer));
+                int index = 0;
+                int length = componentsInChildren.Length;
+                while (index < length)
+                {
+                    Renderer childRenderer = (Renderer)componentsInChildren[index];
+                    childRenderer.enabled = false;
+                    index+=1;
+                }
+                this.StartCoroutine(this.DelayedDestroy(0.9f));
+            }
+        }
+        else if (this.health <= this.selfDestructThreshold) {
+            this.health = this.health - this.selfDestructRate * Time.deltaTime;
+        }
+        else if (this.health < this.maxHealth)
+        {
+            this.health += this.rechargeRate * Time.deltaTime;
+        }
+    }
+
+    public virtual void TriggerBurn(float forceMagnitude)
+    {
+        this.health = this.health - forceMagnitude / 10f * Time.deltaTime;
+        this.sparks.particleEmitter.Emit((int)((forceMagnitude - 10f) / 15f));
+        this.lastBurn = Time.time;
+    }
+
+    public virtual IEnumerator DelayedDestroy(float delay)
+    {
+        yield return new WaitForSeconds(delay);
+        int index = 0;
+        GameObject[] objectsOfType = (GameObject[])UnityEngine.Object.FindObjectsOfType(typeof(GameObject));
+        int length = objectsOfType.Length;
+        while (index < length)
+        {
+            GameObject sceneObject = (GameObject)objectsOfType[index];
+            sceneObject.SendMessage("OnObjectExploded", SendMessageOptions.DontRequireReceiver);
+            index+=1;
+        }
+        UnityEngine.Object.Destroy(this.activeFire.gameObject);
+        UnityEngine.Object.Destroy(this.gameObject);
+    }
+}

@@ -1,0 +1,16 @@
+using System;
+using UnityEngine;
+using UnityScript.Lang;
+
+[Serializable]
+public class PreserveOnReload : MonoBehaviour
+{
+    public PreserveOnReload()
+    {
+    }
+
+    public virtual void Awake()
+    {
+        UnityEngine.Object.DontDestroyOnLoad(this);
+    }
+}

@@ -1,0 +1,19 @@
+using System;
+using UnityEngine;
+using UnityScript.Lang;
+
+[Serializable]
+public class Startup : MonoBehaviour
+{
+    private WeaponController weaponController;
+
+    public Startup()
+    {
+    }
+
+    public virtual void Start()
+    {
+        this.weaponController = (WeaponController)this.gameObject.GetComponent(typeof(WeaponController));
+        this.weaponController.activeWeapon = WeaponController.Weapons.Unguided;
+    }
+}

@@ -1,0 +1,24 @@
+using UnityEngine;
+[System.Serializable]
+[RequireComponent(typeof(Light))]
+public class ColorChanger : MonoBehaviour
+{
+    private VisualizationController visualization;
+    public ColorChanger()
+    {
+    }
+	
+    public virtual void Start()
+    {
+        this.visualization = (VisualizationController)UnityEngine.GameObject.Find("Visualizer").GetComponent(typeof(VisualizationController));
+    }
+	
+    public virtual void Update()
+    {
+        this.light.color = this.visualization.currentColor;
+    }
+    
+    public void Main()
+    {
+    }
+}
