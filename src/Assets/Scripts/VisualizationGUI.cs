@@ -103,6 +103,7 @@ public class VisualizationGUI : MonoBehaviour
 
     public virtual void Update()
     {
+        if (Input.GetKeyDown("escape")) this.guiEnabled = !this.guiEnabled;
         if (Input.GetKeyDown("left")) {
             this.controller.NextVisualization();
         }

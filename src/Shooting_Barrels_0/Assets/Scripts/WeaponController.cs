@@ -1,0 +1,10 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public class WeaponController : MonoBehaviour
+{
+    public enum Weapons { Null, Push, Pull, Levitation, Unguided }
+
+    public Weapons activeWeapon;
+}
