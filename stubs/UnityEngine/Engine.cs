@@ -37,7 +37,7 @@ namespace UnityEngine
 		{
 			objects.Clear(); toDestroy.Clear(); coroutines.Clear(); drawn.Clear(); keys.Clear(); keysPending.Clear();
 			levelToLoad = press = null; click = null; drag = null; quit = false;
-			Time.time = fixedTime = 0; Time.frameCount = 0; Application.targetFrameRate = -1;
+			Time.time = fixedTime = 0; Application.targetFrameRate = -1;
 			PlayerPrefs.values.Clear();
 			Screen.width = 1024; Screen.height = 640; Screen.fullScreen = false;
 			Input.mousePosition = Vector3.zero;
@@ -79,7 +79,7 @@ namespace UnityEngine
 		{
 			keys = keysPending; keysPending = new HashSet<string>();
 			float step = 1f / (Application.targetFrameRate > 0 ? Application.targetFrameRate : 60);
-			Time.time += step; Time.frameCount++;
+			Time.time += step;
 			foreach (MonoBehaviour b in Live())
 				if (b.enabled && !b.started) { b.started = true; Call(b, "Start", null); }
 
@@ -218,7 +218,6 @@ namespace UnityEngine
 	public static class Time
 	{
 		public static float time, deltaTime;
-		public static int frameCount;
 	}
 
 	public struct Resolution { public int width, height; }
@@ -231,7 +230,7 @@ namespace UnityEngine
 		public static void SetResolution(int width, int height, bool fullScreen) { Screen.width = width; Screen.height = height; Screen.fullScreen = fullScreen; }
 	}
 
-	public enum KeyCode { None, BackQuote, Escape, LeftArrow, RightArrow }
+	public enum KeyCode { BackQuote }
 
 	public static class Input
 	{
@@ -243,11 +242,9 @@ namespace UnityEngine
 
 	public static class PlayerPrefs
 	{
-		internal static Dictionary<string, object> values = new Dictionary<string, object>();
-		public static int GetInt(string key, int defaultValue) { return values.TryGetValue(key, out object v) ? (int)v : defaultValue; }
+		internal static Dictionary<string, int> values = new Dictionary<string, int>();
+		public static int GetInt(string key, int defaultValue) { return values.TryGetValue(key, out int v) ? v : defaultValue; }
 		public static void SetInt(string key, int value) { values[key] = value; }
-		public static string GetString(string key, string defaultValue) { return values.TryGetValue(key, out object v) ? (string)v : defaultValue; }
-		public static void SetString(string key, string value) { values[key] = value; }
 		public static void DeleteKey(string key) { values.Remove(key); }
 		public static void DeleteAll() { values.Clear(); }
 	}

@@ -45,7 +45,6 @@ namespace UnityEngine
 		public const float LineHeight = 20;
 		public string name;
 		public GUIStyleState normal = new GUIStyleState(), hover = new GUIStyleState();
-		public GUIStyle() { }
 		public GUIStyle(string name) { this.name = name; }
 		public float CalcHeight(GUIContent content, float width) { return (content.text ?? "").Split('\n').Length * LineHeight; }
 	}
