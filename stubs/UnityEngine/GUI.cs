@@ -84,12 +84,14 @@ namespace UnityEngine
 		internal static void Record(string kind, string text, Rect? rect, bool on = false)
 		{
 			if (Event.current == null || Event.current.type != EventType.Repaint || color.a == 0) return;
-			if (rect is Rect r)
-			{
-				Vector3 a = matrix.MultiplyPoint3x4(new Vector3(r.x, r.y)), b = matrix.MultiplyPoint3x4(new Vector3(r.x + r.width, r.y + r.height));
-				rect = new Rect(System.Math.Min(a.x, b.x), System.Math.Min(a.y, b.y), System.Math.Abs(b.x - a.x), System.Math.Abs(b.y - a.y));
-			}
-			Engine.drawn.Add(new Drawn { kind = kind, text = text, rect = rect, color = color, on = on });
+			Engine.drawn.Add(new Drawn { kind = kind, text = text, rect = rect is Rect r ? OnScreen(r) : null, color = color, on = on });
+		}
+
+		// A rect of the GUI's, placed on the screen through GUI.matrix.
+		static Rect OnScreen(Rect r)
+		{
+			Vector3 a = matrix.MultiplyPoint3x4(new Vector3(r.x, r.y)), b = matrix.MultiplyPoint3x4(new Vector3(r.x + r.width, r.y + r.height));
+			return new Rect(System.Math.Min(a.x, b.x), System.Math.Min(a.y, b.y), System.Math.Abs(b.x - a.x), System.Math.Abs(b.y - a.y));
 		}
 
 		// True when the pending press names this text, or the pending click falls in rect.
@@ -98,10 +100,7 @@ namespace UnityEngine
 			if (!Input) return false;
 			bool pressed = Engine.press != null && (text ?? "").Trim() == Engine.press;
 			if (!pressed && rect is Rect r && Engine.click is Vector2 c && Event.current.type == EventType.MouseDown)
-			{
-				Vector3 a = matrix.MultiplyPoint3x4(new Vector3(r.x, r.y)), b = matrix.MultiplyPoint3x4(new Vector3(r.x + r.width, r.y + r.height));
-				pressed = new Rect(a.x, a.y, b.x - a.x, b.y - a.y).Contains(c);
-			}
+				pressed = OnScreen(r).Contains(c);
 			if (pressed) Event.current.Use();
 			return pressed;
 		}
