@@ -242,11 +242,18 @@ namespace UnityEngine
 
 	public static class PlayerPrefs
 	{
-		internal static Dictionary<string, int> values = new Dictionary<string, int>();
+		// Kept between runs in PlayerPrefs.txt beside the build, one key=value a line: read at first use, written on each change.
+		static string file = Path.Combine(AppContext.BaseDirectory, "PlayerPrefs.txt");
+		static Dictionary<string, int> stored;
+		internal static Dictionary<string, int> values
+		{
+			get { return stored ??= File.Exists(file) ? File.ReadAllLines(file).Select(l => l.Split('=', 2)).ToDictionary(p => p[0], p => int.Parse(p[1])) : new Dictionary<string, int>(); }
+		}
+		static void Save() { File.WriteAllLines(file, values.Select(p => p.Key + "=" + p.Value)); }
 		public static int GetInt(string key, int defaultValue) { return values.TryGetValue(key, out int v) ? v : defaultValue; }
-		public static void SetInt(string key, int value) { values[key] = value; }
-		public static void DeleteKey(string key) { values.Remove(key); }
-		public static void DeleteAll() { values.Clear(); }
+		public static void SetInt(string key, int value) { values[key] = value; Save(); }
+		public static void DeleteKey(string key) { values.Remove(key); Save(); }
+		public static void DeleteAll() { values.Clear(); Save(); }
 	}
 
 	public class TextAsset : Object
