@@ -27,6 +27,28 @@ public class BarrelsTests
 	}
 
 	[Fact]
+	public void ABarrelWithoutFireOrExplosionCoolsDownAndIsDestroyedOnce()
+	{
+		using var game = new Game("Barrels");
+		var controller = Game.Get<GameController>("Game Controller");
+		GameObject first = Game.Get<Attributes>("Player").selectedObject;
+		var burnable = (Burnable)first.GetComponent(typeof(Burnable));
+		burnable.fire = burnable.explosion = null;
+		Game.Get<FramerateLimiter>("Framerate Limiter").frameRate = 20;
+		game.Reading(0, 100, 0);
+		game.Run(10.3f);
+		Assert.True(burnable.onFire);
+		game.Reading(0, 0, 0);
+		game.Run(11);
+		Assert.False(burnable.onFire);
+		game.Reading(0, 100, 0);
+		game.Run(10);
+		Assert.False(first);
+		Assert.True(Game.Get<Attributes>("Player").selectedObject);
+		Assert.InRange(controller.bestBurnTime, 20, 31);
+	}
+
+	[Fact]
 	public void MeditationFloatsTheSphereAndItsTimesHeightsAndHumFollow()
 	{
 		using var game = new Game("Barrels");

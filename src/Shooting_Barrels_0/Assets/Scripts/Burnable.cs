@@ -81,7 +81,8 @@ public class Burnable : MonoBehaviour
         }
         else {
             if (this.health > this.fireThreshold && this.onFire) {
-                UnityEngine.Object.Destroy(this.activeFire.gameObject);
+                if (this.activeFire)
+                    UnityEngine.Object.Destroy(this.activeFire.gameObject);
                 this.onFire = false;
                 this.audio.Stop();
             }
@@ -90,12 +91,12 @@ public class Burnable : MonoBehaviour
             if (!this.isExploded) {
                 if (this.explosion) {
                     UnityEngine.Object.Instantiate(this.explosion, base.transform.position, Quaternion.identity);
-                    this.isExploded = true;
                     this.audio.Stop();
                     this.audio.volume = 1.5f;
                     this.audio.loop = false;
                     this.audio.PlayOneShot(this.explosionSound);
                 }
+                this.isExploded = true;
                 UnityEngine.Component[] componentsInChildren = this.GetComponentsInChildren(typeof(Renderer));
                 int index = 0;
                 int length = componentsInChildren.Length;
@@ -136,7 +137,8 @@ public class Burnable : MonoBehaviour
             sceneObject.SendMessage("OnObjectExploded", SendMessageOptions.DontRequireReceiver);
             index+=1;
         }
-        UnityEngine.Object.Destroy(this.activeFire.gameObject);
+        if (this.activeFire)
+            UnityEngine.Object.Destroy(this.activeFire.gameObject);
         UnityEngine.Object.Destroy(this.gameObject);
     }
 }
