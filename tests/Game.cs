@@ -59,7 +59,7 @@ public sealed class Game : IDisposable
 	{
 		string power = bands.Length == 0 ? "" : ",\"eegPower\":{" + string.Join(",", new[] { "delta", "theta", "lowAlpha", "highAlpha", "lowBeta", "highBeta", "lowGamma", "highGamma" }.Select((b, i) => "\"" + b + "\":" + bands[i])) + "}";
 		Send("{\"eSense\":{\"attention\":" + attention + ",\"meditation\":" + meditation + "}" + power + ",\"poorSignalLevel\":" + poorSignal + "}",
-			d => d.poorSignalValue == poorSignal && d.meditation == meditation && (bands.Length == 0 || d.highGamma == bands[7]));
+			d => d.poorSignalValue == poorSignal && d.attention == attention && d.meditation == meditation && (bands.Length == 0 || d.highGamma == bands[7]));
 	}
 
 	public void Raw(int value) { Send("{\"rawEeg\":" + value + "}", d => d.raw == value); }
