@@ -4,9 +4,6 @@ using UnityEngine;
 public class ColorChanger : MonoBehaviour
 {
     private VisualizationController visualization;
-    public ColorChanger()
-    {
-    }
 	
     public virtual void Start()
     {
@@ -16,9 +13,5 @@ public class ColorChanger : MonoBehaviour
     public virtual void Update()
     {
         this.light.color = this.visualization.currentColor;
-    }
-    
-    public void Main()
-    {
     }
 }

@@ -5,9 +5,6 @@ public class DialsController : MonoBehaviour
     public ValueDial meditationDial;
     public ValueDial attentionDial;
     private DataController thinkGearClient;
-    public DialsController()
-    {
-    }
 	
     public virtual void Start()
     {
@@ -25,9 +22,5 @@ public class DialsController : MonoBehaviour
         {
             this.attentionDial.value = this.thinkGearClient.headsetData.attention;
         }
-    }
-    
-    public void Main()
-    {
     }
 }

@@ -4,9 +4,6 @@ public class EqualizerController : MonoBehaviour
 {
     private Equalizer equalizer;
     private DataController thinkGearClient;
-    public EqualizerController()
-    {
-    }
 	
     public virtual void Start()
     {
@@ -25,9 +22,5 @@ public class EqualizerController : MonoBehaviour
         {
             this.equalizer.AddData(new float[8]);
         }
-    }
-    
-    public void Main()
-    {
     }
 }

@@ -23,8 +23,4 @@ public class FloatHum : MonoBehaviour
             this.audio.pitch = 1f;
         }
     }
-    
-    public void Main()
-    {
-    }
 }

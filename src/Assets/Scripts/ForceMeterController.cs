@@ -130,8 +130,4 @@ public class ForceMeterController : MonoBehaviour
             }
         }
     }
-    
-    public void Main()
-    {
-    }
 }

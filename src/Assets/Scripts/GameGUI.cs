@@ -7,9 +7,6 @@ public class GameGUI : MonoBehaviour
     private GameController controller;
     private GUIStyle headerStyle;
     private GUISkin tempSkin;
-    public GameGUI()
-    {
-    }
 	
     public virtual void Start()
     {
@@ -68,9 +65,5 @@ public class GameGUI : MonoBehaviour
             GUILayout.EndVertical();
             GUILayout.EndArea();
         }
-    }
-    
-    public void Main()
-    {
     }
 }

@@ -14,9 +14,6 @@ public class HeadsetThermometer : MonoBehaviour
     private float headsetValue;
     private Vector3 position;
     private Attributes playerAttributes;
-    public HeadsetThermometer()
-    {
-    }
 	
     public virtual void Awake()
     {
@@ -117,9 +114,5 @@ public class HeadsetThermometer : MonoBehaviour
         {
             this.filler.color = this.fillerTop.color = this.fillerBottom.color = this.meditationColor;
         }
-    }
-    
-    public void Main()
-    {
     }
 }

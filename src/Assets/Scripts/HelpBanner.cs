@@ -111,8 +111,4 @@ public class HelpBanner : MonoBehaviour
             yield return null;
         }
     }
-    
-    public void Main()
-    {
-    }
 }

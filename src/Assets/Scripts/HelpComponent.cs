@@ -10,8 +10,4 @@ public class HelpComponent
     public Rect bounds;
 
     public AudioClip audio;
-
-    public HelpComponent()
-    {
-    }
 }

@@ -10,10 +10,6 @@ public class HelpController : MonoBehaviour
 
     private HelpGUI gui;
 
-    public HelpController()
-    {
-    }
-
     public virtual void Awake()
     {
         this.gui = (HelpGUI)this.GetComponent(typeof(HelpGUI));

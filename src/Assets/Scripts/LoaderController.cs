@@ -5,10 +5,6 @@ using UnityScript.Lang;
 [Serializable]
 public class LoaderController : MonoBehaviour
 {
-    public LoaderController()
-    {
-    }
-
     public virtual void Start()
     {
         this.Invoke("LoadDisplayMode", 2);

@@ -9,10 +9,6 @@ public class PowerSpectrumController : MonoBehaviour
 
     private DataController thinkGearClient;
 
-    public PowerSpectrumController()
-    {
-    }
-
     public virtual void Start()
     {
         this.thinkGearClient = (DataController)GameObject.Find("ThinkGear").GetComponent(typeof(DataController));

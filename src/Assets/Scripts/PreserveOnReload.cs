@@ -5,10 +5,6 @@ using UnityScript.Lang;
 [Serializable]
 public class PreserveOnReload : MonoBehaviour
 {
-    public PreserveOnReload()
-    {
-    }
-
     public virtual void Awake()
     {
         UnityEngine.Object.DontDestroyOnLoad(this);

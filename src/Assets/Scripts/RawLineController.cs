@@ -9,10 +9,6 @@ public class RawLineController : MonoBehaviour
 
     private DataController thinkGearClient;
 
-    public RawLineController()
-    {
-    }
-
     public virtual void Start()
     {
         this.thinkGearClient = (DataController)GameObject.Find("ThinkGear").GetComponent(typeof(DataController));

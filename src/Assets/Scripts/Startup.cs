@@ -7,10 +7,6 @@ public class Startup : MonoBehaviour
 {
     private WeaponController weaponController;
 
-    public Startup()
-    {
-    }
-
     public virtual void Start()
     {
         this.weaponController = (WeaponController)this.gameObject.GetComponent(typeof(WeaponController));

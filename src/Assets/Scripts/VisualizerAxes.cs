@@ -11,10 +11,6 @@ public class VisualizerAxes : MonoBehaviour
 
     private VisualizationController controller;
 
-    public VisualizerAxes()
-    {
-    }
-
     public virtual void Start()
     {
         this.controller = (VisualizationController)this.GetComponent(typeof(VisualizationController));
