@@ -1,4 +1,3 @@
-using Boo.Lang.Runtime;
 using UnityEngine;
 [System.Serializable]
 [RequireComponent(typeof(GameController))]
@@ -28,19 +27,19 @@ public class GameGUI : MonoBehaviour
         if (this.controller.mode == GameController.MEDITATION)
         {
             GUILayout.Label(Localizer.Content["game"]["cfloattime"]);
-            GUILayout.Label(RuntimeServices.op_Addition(this.controller.currentTime.ToString("f"), "s"), this.headerStyle);
+            GUILayout.Label(this.controller.currentTime.ToString("f") + "s", this.headerStyle);
             GUILayout.Label(Localizer.Content["game"]["bfloattime"]);
-            GUILayout.Label(RuntimeServices.op_Addition((this.controller.mode == GameController.MEDITATION ? this.controller.bestFloatTime : this.controller.bestBurnTime).ToString("f"), "s"), this.headerStyle);
+            GUILayout.Label(this.controller.bestFloatTime.ToString("f") + "s", this.headerStyle);
         }
         else
         {
             GUILayout.Label(Localizer.Content["game"]["cburntime"]);
-            GUILayout.Label(RuntimeServices.op_Addition(this.controller.currentTime.ToString("f"), "s"), this.headerStyle);
+            GUILayout.Label(this.controller.currentTime.ToString("f") + "s", this.headerStyle);
             GUILayout.Label(Localizer.Content["game"]["bburntime"]);
-            GUILayout.Label(RuntimeServices.op_Addition((this.controller.mode == GameController.MEDITATION ? this.controller.bestFloatTime : this.controller.bestBurnTime).ToString("f"), "s"), this.headerStyle);
+            GUILayout.Label(this.controller.bestBurnTime.ToString("f") + "s", this.headerStyle);
         }
         GUILayout.Space(30);
-        GUILayout.BeginVertical(new GUILayoutOption[] {GUILayout.Width(60)});
+        GUILayout.BeginVertical(GUILayout.Width(60));
         if (GUI.Button(new Rect(10, Screen.height / 2 - 38, 90, 36), Localizer.Content["game"]["float"]))
         {
             this.controller.mode = GameController.MEDITATION;
@@ -59,9 +58,9 @@ public class GameGUI : MonoBehaviour
             GUILayout.BeginArea(new Rect(210, 10, 150, 260));
             GUILayout.BeginVertical();
             GUILayout.Label(Localizer.Content["game"]["cfloatht"]);
-            GUILayout.Label(RuntimeServices.op_Addition(this.controller.currentFloatHeight.ToString("f"), "m"), this.headerStyle);
+            GUILayout.Label(this.controller.currentFloatHeight.ToString("f") + "m", this.headerStyle);
             GUILayout.Label(Localizer.Content["game"]["bfloatht"]);
-            GUILayout.Label(RuntimeServices.op_Addition(this.controller.bestFloatHeight.ToString("f"), "m"), this.headerStyle);
+            GUILayout.Label(this.controller.bestFloatHeight.ToString("f") + "m", this.headerStyle);
             GUILayout.EndVertical();
             GUILayout.EndArea();
         }
