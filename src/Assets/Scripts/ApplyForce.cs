@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using UnityScript.Lang;
 
 [RequireComponent(typeof(Attributes))]
 [RequireComponent(typeof(WeaponController))]
@@ -40,11 +39,11 @@ public class ApplyForce : MonoBehaviour
     public virtual void FixedUpdate()
     {
         this.eSenseValue = Mathf.SmoothDamp(this.eSenseValue, this.playerAttributes.eSenseValue, ref this.eSenseVelocity, 1.1f);
-        GameObject gameObject = this.playerAttributes.selectedObject;
-        if (gameObject && this.weaponController.activeWeapon != WeaponController.Weapons.Null) {
+        GameObject selectedObject = this.playerAttributes.selectedObject;
+        if (selectedObject && this.weaponController.activeWeapon != WeaponController.Weapons.Null) {
             Vector3 force = Vector3.zero;
-            Vector3 offset = gameObject.transform.position - base.transform.position;
-            float mass = gameObject.rigidbody.mass;
+            Vector3 offset = selectedObject.transform.position - this.transform.position;
+            float mass = selectedObject.rigidbody.mass;
             WeaponController.Weapons activeWeapon = this.weaponController.activeWeapon;
             if(activeWeapon == WeaponController.Weapons.Push) {
                 if (offset.magnitude < this.pushPullCutoffDistance) {
@@ -64,12 +63,10 @@ public class ApplyForce : MonoBehaviour
                 }
                 force = Vector3.up * (mass * 1.25f * (this.eSenseValue + 50f) / this.reductionFactor + Mathf.Sin(Time.time * 9f));
             }
-            else {
-                if(activeWeapon == WeaponController.Weapons.Unguided) {
-                    gameObject.SendMessage("TriggerBurn", this.eSenseValue, SendMessageOptions.DontRequireReceiver);
-                }
+            else if(activeWeapon == WeaponController.Weapons.Unguided) {
+                selectedObject.SendMessage("TriggerBurn", this.eSenseValue, SendMessageOptions.DontRequireReceiver);
             }
-            gameObject.rigidbody.AddForce(force);
+            selectedObject.rigidbody.AddForce(force);
         }
     }
 }

@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using UnityEngine;
-using UnityScript.Lang;
 
 [Serializable]
 public class Burnable : MonoBehaviour
@@ -51,8 +50,8 @@ public class Burnable : MonoBehaviour
     public virtual void Awake()
     {
         this.onFire = false;
-        this.sparks = (Transform)UnityEngine.Object.Instantiate(this.sparks, base.transform.position, Quaternion.identity);
-        this.sparks.transform.parent = base.transform;
+        this.sparks = (Transform)Instantiate(this.sparks, this.transform.position, Quaternion.identity);
+        this.sparks.transform.parent = this.transform;
         this.sparks.particleEmitter.emit = false;
         this.health = this.maxHealth;
         this.gameObject.AddComponent(typeof(AudioSource));
@@ -65,46 +64,39 @@ public class Burnable : MonoBehaviour
             this.audio.clip = this.sparksSound;
             this.audio.Play();
         }
-        else if ((Time.time - this.lastBurn >= 1f && this.audio.clip == this.sparksSound)) {
+        else if (Time.time - this.lastBurn >= 1f && this.audio.clip == this.sparksSound) {
             this.audio.Stop();
         }
         if(this.health < this.fireThreshold && !this.onFire) {
             if (this.fire)
             {
-                this.activeFire = (Transform)UnityEngine.Object.Instantiate(this.fire, base.transform.position, Quaternion.identity);
-                this.activeFire.transform.parent = base.transform;
+                this.activeFire = (Transform)Instantiate(this.fire, this.transform.position, Quaternion.identity);
+                this.activeFire.transform.parent = this.transform;
             }
             this.onFire = true;
             this.audio.clip = this.fireSound;
             this.audio.loop = true;
             this.audio.Play();
         }
-        else {
-            if (this.health > this.fireThreshold && this.onFire) {
-                if (this.activeFire)
-                    UnityEngine.Object.Destroy(this.activeFire.gameObject);
-                this.onFire = false;
-                this.audio.Stop();
-            }
+        else if (this.health > this.fireThreshold && this.onFire) {
+            if (this.activeFire)
+                Destroy(this.activeFire.gameObject);
+            this.onFire = false;
+            this.audio.Stop();
         }
         if (this.health <= 0) {
             if (!this.isExploded) {
                 if (this.explosion) {
-                    UnityEngine.Object.Instantiate(this.explosion, base.transform.position, Quaternion.identity);
+                    Instantiate(this.explosion, this.transform.position, Quaternion.identity);
                     this.audio.Stop();
                     this.audio.volume = 1.5f;
                     this.audio.loop = false;
                     this.audio.PlayOneShot(this.explosionSound);
                 }
                 this.isExploded = true;
-                UnityEngine.Component[] componentsInChildren = this.GetComponentsInChildren(typeof(Renderer));
-                int index = 0;
-                int length = componentsInChildren.Length;
-                while (index < length)
+                foreach (Renderer childRenderer in this.GetComponentsInChildren(typeof(Renderer)))
                 {
-                    Renderer childRenderer = (Renderer)componentsInChildren[index];
                     childRenderer.enabled = false;
-                    index+=1;
                 }
                 this.StartCoroutine(this.DelayedDestroy(0.9f));
             }
@@ -128,17 +120,12 @@ public class Burnable : MonoBehaviour
     public virtual IEnumerator DelayedDestroy(float delay)
     {
         yield return new WaitForSeconds(delay);
-        int index = 0;
-        GameObject[] objectsOfType = (GameObject[])UnityEngine.Object.FindObjectsOfType(typeof(GameObject));
-        int length = objectsOfType.Length;
-        while (index < length)
+        foreach (GameObject sceneObject in (GameObject[])FindObjectsOfType(typeof(GameObject)))
         {
-            GameObject sceneObject = (GameObject)objectsOfType[index];
             sceneObject.SendMessage("OnObjectExploded", SendMessageOptions.DontRequireReceiver);
-            index+=1;
         }
         if (this.activeFire)
-            UnityEngine.Object.Destroy(this.activeFire.gameObject);
-        UnityEngine.Object.Destroy(this.gameObject);
+            Destroy(this.activeFire.gameObject);
+        Destroy(this.gameObject);
     }
 }

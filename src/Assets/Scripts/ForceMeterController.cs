@@ -48,27 +48,23 @@ public class ForceMeterController : MonoBehaviour
 	
     public virtual void Awake()
     {
-        string localLanguage = this.language;
-        if (localLanguage == "en")
+        if (this.language == "en")
         {
             this.forceTypes = this.forceTypesEn;
             this.signals = this.signalsEn;
         }
+        else if (this.language == "ko")
+        {
+            this.forceTypes = this.forceTypesKo;
+            this.signals = this.signalsKo;
+        }
         else
         {
-            if (localLanguage == "ko")
-            {
-                this.forceTypes = this.forceTypesKo;
-                this.signals = this.signalsKo;
-            }
-            else
-            {
-                this.forceTypes = this.forceTypesEn;
-                this.signals = this.signalsEn;
-            }
+            this.forceTypes = this.forceTypesEn;
+            this.signals = this.signalsEn;
         }
-        this.playerAttributes = (Attributes)UnityEngine.GameObject.Find("Player").GetComponent(typeof(Attributes));
-        this.thinkGear = (DataController)UnityEngine.GameObject.Find("ThinkGear").GetComponent(typeof(DataController));
+        this.playerAttributes = (Attributes)GameObject.Find("Player").GetComponent(typeof(Attributes));
+        this.thinkGear = (DataController)GameObject.Find("ThinkGear").GetComponent(typeof(DataController));
         Rect tempPos = new Rect((Camera.main.pixelWidth - this.barWidth) / 2, Camera.main.pixelHeight - 40, this.barWidth, this.barHeight);
         this.signalRect = new Rect((Camera.main.pixelWidth - this.signals[0].width) / 2, tempPos.y, this.signals[0].width, this.signals[0].height);
         this.meterBackgroundRect = new Rect((Camera.main.pixelWidth - this.meterBackgroundTexture.width) / 2, Camera.main.pixelHeight - this.meterBackgroundTexture.height, this.meterBackgroundTexture.width, this.meterBackgroundTexture.height);
@@ -113,21 +109,15 @@ public class ForceMeterController : MonoBehaviour
             GUI.color = this.offHeadColor;
             GUI.DrawTexture(this.signalRect, this.signals[0]);
         }
-        else
+        else if (this.thinkGear.IsOffHead)
         {
-            if (this.thinkGear.IsOffHead)
-            {
-                GUI.color = this.offHeadColor;
-                GUI.DrawTexture(this.signalRect, this.signals[1]);
-            }
-            else
-            {
-                if (!this.thinkGear.IsESenseReady)
-                {
-                    GUI.color = this.lookingForEsenseColor;
-                    GUI.DrawTexture(this.signalRect, this.signals[2]);
-                }
-            }
+            GUI.color = this.offHeadColor;
+            GUI.DrawTexture(this.signalRect, this.signals[1]);
+        }
+        else if (!this.thinkGear.IsESenseReady)
+        {
+            GUI.color = this.lookingForEsenseColor;
+            GUI.DrawTexture(this.signalRect, this.signals[2]);
         }
     }
 }

@@ -1,12 +1,11 @@
 using System;
 using UnityEngine;
-using UnityScript.Lang;
 
 [Serializable]
 public class GameController : MonoBehaviour
 {
     [NonSerialized]
-    public static int ATTENTION;
+    public static int ATTENTION = 1;
 
     [NonSerialized]
     public static int MEDITATION;
@@ -43,11 +42,6 @@ public class GameController : MonoBehaviour
         this.mode = GameController.ATTENTION;
     }
 
-    static GameController()
-    {
-        GameController.ATTENTION = 1;
-    }
-
     public virtual void Start()
     {
         this.weaponController = (WeaponController)GameObject.Find("Player").GetComponent(typeof(WeaponController));
@@ -75,18 +69,16 @@ public class GameController : MonoBehaviour
                 this.bestFloatHeight = this.currentFloatHeight;
             }
         }
-        else {
-            if (this.mode == GameController.ATTENTION) {
-                if (this.selectedObject != null) {
-                    this.currentTime = this.currentTime + Time.deltaTime;
-                }
+        else if (this.mode == GameController.ATTENTION) {
+            if (this.selectedObject != null) {
+                this.currentTime = this.currentTime + Time.deltaTime;
             }
         }
     }
 
     public virtual void ReloadObject()
     {
-        if ((this.player.selectedObject == null)) {
+        if (this.player.selectedObject == null) {
             this.LoadActive();
         }
     }
@@ -94,12 +86,12 @@ public class GameController : MonoBehaviour
     public virtual void LoadActive()
     {
         if(this.mode == GameController.MEDITATION) {
-            this.selectedObject = (Transform)UnityEngine.Object.Instantiate(this.meditationSphere, this.spawnPoint.position, Quaternion.identity);
+            this.selectedObject = (Transform)Instantiate(this.meditationSphere, this.spawnPoint.position, Quaternion.identity);
             this.weaponController.activeWeapon = WeaponController.Weapons.Levitation;
         }
         else {
             this.weaponController.activeWeapon = WeaponController.Weapons.Unguided;
-            this.selectedObject = (Transform)UnityEngine.Object.Instantiate(this.explodingBarrel, this.spawnPoint.position, Quaternion.identity);
+            this.selectedObject = (Transform)Instantiate(this.explodingBarrel, this.spawnPoint.position, Quaternion.identity);
         }
         this.player.selectedObject = this.selectedObject.gameObject;
         this.mouseOrbit.target = this.selectedObject;
@@ -116,6 +108,6 @@ public class GameController : MonoBehaviour
 
     public virtual void DestroyActive()
     {
-        UnityEngine.Object.Destroy(this.player.selectedObject);
+        Destroy(this.player.selectedObject);
     }
 }

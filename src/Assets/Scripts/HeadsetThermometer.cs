@@ -17,7 +17,7 @@ public class HeadsetThermometer : MonoBehaviour
 	
     public virtual void Awake()
     {
-        this.playerAttributes = (Attributes)UnityEngine.GameObject.Find("Player").GetComponent(typeof(Attributes));
+        this.playerAttributes = (Attributes)GameObject.Find("Player").GetComponent(typeof(Attributes));
         this.foreground.enabled = true;
         this.filler.enabled = true;
         this.fillerBottom.enabled = true;
@@ -96,7 +96,7 @@ public class HeadsetThermometer : MonoBehaviour
     public virtual void Update()
     {
         Rect inset = this.filler.pixelInset;
-        inset.height = Mathf.Lerp(this.filler.pixelInset.height, (900 * this.meterScalingFactor) * (this.playerAttributes.eSenseValue / 100f), Time.deltaTime * 1f);
+        inset.height = Mathf.Lerp(this.filler.pixelInset.height, (900 * this.meterScalingFactor) * (this.playerAttributes.eSenseValue / 100f), Time.deltaTime);
         this.filler.pixelInset = inset;
         float Y = this.position.y + this.fillerBottom.pixelInset.height + this.filler.pixelInset.height - 2;
         inset = this.fillerTop.pixelInset;
