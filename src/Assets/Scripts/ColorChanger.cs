@@ -7,7 +7,7 @@ public class ColorChanger : MonoBehaviour
 	
     public virtual void Start()
     {
-        this.visualization = (VisualizationController)UnityEngine.GameObject.Find("Visualizer").GetComponent(typeof(VisualizationController));
+        this.visualization = (VisualizationController)GameObject.Find("Visualizer").GetComponent(typeof(VisualizationController));
     }
 	
     public virtual void Update()

@@ -8,7 +8,7 @@ public class DialsController : MonoBehaviour
 	
     public virtual void Start()
     {
-        this.thinkGearClient = (DataController)UnityEngine.GameObject.Find("ThinkGear").GetComponent(typeof(DataController));
+        this.thinkGearClient = (DataController)GameObject.Find("ThinkGear").GetComponent(typeof(DataController));
         this.InvokeRepeating("UpdateDials", 0f, 1f);
     }
 	

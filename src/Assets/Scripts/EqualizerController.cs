@@ -7,7 +7,7 @@ public class EqualizerController : MonoBehaviour
 	
     public virtual void Start()
     {
-        this.thinkGearClient = (DataController)UnityEngine.GameObject.Find("ThinkGear").GetComponent(typeof(DataController));
+        this.thinkGearClient = (DataController)GameObject.Find("ThinkGear").GetComponent(typeof(DataController));
         this.equalizer = (Equalizer)this.GetComponent(typeof(Equalizer));
         this.InvokeRepeating("UpdateGraph", 0f, 1f);
     }

@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using UnityScript.Lang;
 
 [RequireComponent(typeof(HelpGUI))]
 [Serializable]
@@ -18,7 +17,7 @@ public class HelpController : MonoBehaviour
     public virtual void OnGUI()
     {
         GUI.depth = 11;
-        if (UserStatus.hasBannerDisplayed && !UserStatus.isMenuDisplayed && UnityEngine.Event.current != null && UnityEngine.Event.current.type == EventType.MouseDown && UnityEngine.Event.current.button == 0) {
+        if (UserStatus.hasBannerDisplayed && !UserStatus.isMenuDisplayed && Event.current != null && Event.current.type == EventType.MouseDown && Event.current.button == 0) {
             this.gui.OnClicked(Input.mousePosition);
         }
     }

@@ -68,7 +68,7 @@ public class HelpGUI : MonoBehaviour
 	
 	public virtual Rect ResizeBound(Rect normalizedRect)
 	{
-		float scaledRatio = (Screen.width + 0) / (Screen.height * 1.77778f);
+		float scaledRatio = Screen.width / (Screen.height * 1.77778f);
 		float contentHeight = Screen.height * scaledRatio;
 		float contentTop = (Screen.height - contentHeight) / 2;
 		

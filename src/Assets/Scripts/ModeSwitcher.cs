@@ -33,7 +33,7 @@ public class ModeSwitcher : MonoBehaviour
 		if (UserStatus.isMouseIdle || UserStatus.isHelpEnabled || UserStatus.isMenuDisplayed || Input.GetMouseButton(1))
 		{
 			isDisplayed = false;
-			Screen.showCursor = UserStatus.isHelpEnabled || UserStatus.isMenuDisplayed ? true : false;
+			Screen.showCursor = UserStatus.isHelpEnabled || UserStatus.isMenuDisplayed;
 		}
 		else if (!UserStatus.hasBannerDisplayed)
 		{

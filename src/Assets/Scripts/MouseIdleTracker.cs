@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using UnityScript.Lang;
 
 [Serializable]
 public class MouseIdleTracker : MonoBehaviour
@@ -28,7 +27,7 @@ public class MouseIdleTracker : MonoBehaviour
 
     public virtual void OnGUI()
     {
-        Vector2 mousePosition = UnityEngine.Event.current.mousePosition;
+        Vector2 mousePosition = Event.current.mousePosition;
         if (mousePosition != (Vector2)this.lastMousePosition) {
             this.lastMouseMoveTime = Time.time;
         }

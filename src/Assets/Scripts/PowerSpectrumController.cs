@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using UnityScript.Lang;
 
 [Serializable]
 public class PowerSpectrumController : MonoBehaviour
@@ -18,7 +17,7 @@ public class PowerSpectrumController : MonoBehaviour
 
     public virtual void UpdateGraph()
     {
-        if(this.thinkGearClient.IsOffHead == false && this.thinkGearClient.IsHeadsetInitialized) {
+        if(!this.thinkGearClient.IsOffHead && this.thinkGearClient.IsHeadsetInitialized) {
             this.powerSpectrum.values = new float[]{Mathf.Log10(this.thinkGearClient.headsetData.delta), Mathf.Log10(this.thinkGearClient.headsetData.theta), Mathf.Log10(this.thinkGearClient.headsetData.lowAlpha), Mathf.Log10(this.thinkGearClient.headsetData.highAlpha), Mathf.Log10(this.thinkGearClient.headsetData.lowBeta), Mathf.Log10(this.thinkGearClient.headsetData.highBeta), Mathf.Log10(this.thinkGearClient.headsetData.lowGamma), Mathf.Log10(this.thinkGearClient.headsetData.highGamma)};
             return;
         }

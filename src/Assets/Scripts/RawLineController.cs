@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using UnityScript.Lang;
 
 [Serializable]
 public class RawLineController : MonoBehaviour
@@ -18,7 +17,7 @@ public class RawLineController : MonoBehaviour
 
     public virtual void UpdateRawLine()
     {
-        if (this.thinkGearClient.IsOffHead == false && this.thinkGearClient.IsHeadsetInitialized) {
+        if (!this.thinkGearClient.IsOffHead && this.thinkGearClient.IsHeadsetInitialized) {
             this.rawLine.targetValue = this.thinkGearClient.headsetData.raw;
         }
         else {

@@ -73,7 +73,7 @@ public class VisualizationGUI : MonoBehaviour
 
         GameObject meditationSoundController = GameObject.Find("Meditation Sound Controller");
         if (meditationSoundController) this.meditationSound = (MeditationSoundController)meditationSoundController.GetComponent(typeof(MeditationSoundController));
-        this.enableFullScreen = (PlayerPrefs.GetInt("fullScreen", 0) == 0) ? false : true;
+        this.enableFullScreen = PlayerPrefs.GetInt("fullScreen", 0) != 0;
         this.InvokeRepeating("CheckFullScreen", 1.0f, 1.0f);
     }
 
@@ -97,7 +97,7 @@ public class VisualizationGUI : MonoBehaviour
             else {
                 Screen.SetResolution(1024, 640, false);
             }
-            PlayerPrefs.SetInt("fullScreen", (!this.enableFullScreen) ? 0 : 1);
+            PlayerPrefs.SetInt("fullScreen", this.enableFullScreen ? 1 : 0);
         }
     }
 
@@ -172,7 +172,7 @@ public class VisualizationGUI : MonoBehaviour
                 GUILayout.BeginVertical();
                     this.languageIndex = GUILayout.SelectionGrid(this.languageIndex, new string[] { Localizer.Content["thinkgear"]["langen"], Localizer.Content["thinkgear"]["langjp"], Localizer.Content["thinkgear"]["langzh-cn"], Localizer.Content["thinkgear"]["langzh-tw"], Localizer.Content["thinkgear"]["langko"] }, 3, this.langButtonStyle);
 
-                    if (this.showAdvancedMode && GUILayout.Button(Localizer.Content["thinkgear"]["resetlang"])) {
+                    if (GUILayout.Button(Localizer.Content["thinkgear"]["resetlang"])) {
                         Localizer.ResetLanguage();
                     }
                 GUILayout.EndVertical();

@@ -159,7 +159,7 @@ public class VisualizationController : MonoBehaviour
 
 		if(powerSpectrumGraph)
 		{
-			for(var i=0; i<8; i++) {
+			for(var i=0; i<axesCount; i++) {
 				var color = currentVisualization.lineColors[i]; color.a *= 0.7f;
 				powerSpectrumGraph.barColors[i] = color;
 			}
