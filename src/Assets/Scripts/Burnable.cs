@@ -120,10 +120,7 @@ public class Burnable : MonoBehaviour
     public virtual IEnumerator DelayedDestroy(float delay)
     {
         yield return new WaitForSeconds(delay);
-        foreach (GameObject sceneObject in (GameObject[])FindObjectsOfType(typeof(GameObject)))
-        {
-            sceneObject.SendMessage("OnObjectExploded", SendMessageOptions.DontRequireReceiver);
-        }
+        GameHelper.SendMessageToAll("OnObjectExploded", null, SendMessageOptions.DontRequireReceiver);
         if (this.activeFire)
             Destroy(this.activeFire.gameObject);
         Destroy(this.gameObject);
