@@ -48,12 +48,7 @@ public class ForceMeterController : MonoBehaviour
 	
     public virtual void Awake()
     {
-        if (this.language == "en")
-        {
-            this.forceTypes = this.forceTypesEn;
-            this.signals = this.signalsEn;
-        }
-        else if (this.language == "ko")
+        if (this.language == "ko")
         {
             this.forceTypes = this.forceTypesKo;
             this.signals = this.signalsKo;
